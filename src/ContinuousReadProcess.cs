@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Qarth;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Tracks the current unbroken reading run in ticks.
+    /// </summary>
+    public class ContinuousReadProcess : AbstractAchievementProcess
+    {
+        private long m_Durtion;
+        public long continueRead
+        {
+            get
+            {
+                return m_Durtion;
+            }
+        }
+
+        /// <summary>
+        /// condition1 is in seconds, since 10,000,000 ticks make one second. For example, 1800
+        /// needs thirty minutes of reading.
+        /// </summary>
+        protected override bool CheckAchievement(TDAchievement data)
+        {
+            return this.continueRead >= data.condition1 * 10000000;
+        }
+
+        protected override void LoadTrigger()
+        {
+            EventSystem.S.Register(EventID.OnFrogEventOver, OnValueChange);
+        }
+
+        protected override void UnLoadTrigger()
+        {
+            EventSystem.S.UnRegister(EventID.OnFrogEventOver, OnValueChange);
+        }
+
+        private void OnValueChange(int key, params object[] param)
+        {
+            FrogEvent frogEvent = DataClassHandler<FrogInfo>.data.GetLastTimeLineEvent() as FrogEvent;
+            if (frogEvent == null || frogEvent.GetFrogState() != FrogState.Reading)
+            {
+                return;
+            }
+
+            List<FrogEvent> list = DataClassHandler<FrogInfo>.data.GetTimeEventList();
+            m_Durtion = 0;
+            if (list.Count == 0)
+            {
+                return;
+            }
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                if (list[i].GetFrogState() != FrogState.Reading)
+                {
+                    // Runs from the end of the last non-reading event to the end of the newest
+                    // event. If every event is reading, the run is left at 0.
+                    m_Durtion = list[list.Count - 1].GetEndTime() - list[i].GetEndTime();
+                    break;
+                }
+            }
+
+            CheckAllAchievements();
+        }
+    }
+}

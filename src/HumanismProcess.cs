@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Qarth;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Counts how many of the latest sceneries in a row have a humanity of 50 or more, ending at a
+    /// scenery below 50.
+    /// </summary>
+    public class HumanismProcess : AbstractAchievementProcess
+    {
+        private int m_Count;
+        public int continueHumanism
+        {
+            get
+            {
+                return m_Count;
+            }
+        }
+
+        protected override bool CheckAchievement(TDAchievement data)
+        {
+            return this.continueHumanism >= data.condition1;
+        }
+
+        protected override void LoadTrigger()
+        {
+            EventSystem.S.Register(EventID.OnFrogEventOver, OnValueChange);
+        }
+
+        protected override void UnLoadTrigger()
+        {
+            EventSystem.S.UnRegister(EventID.OnFrogEventOver, OnValueChange);
+        }
+
+        private void OnValueChange(int key, params object[] param)
+        {
+            FrogEvent frogEvent = DataClassHandler<FrogInfo>.data.GetLastTimeLineEvent() as FrogEvent;
+            if (frogEvent == null || frogEvent.GetFrogState() != FrogState.Traveling)
+            {
+                return;
+            }
+            List<SceneryInfo> scenery = DataClassHandler<JournayInfo>.data.GetLastScenery();
+            // The newest scenery must qualify itself. Otherwise the count is kept as is and no
+            // check runs. An empty scenery list throws here.
+            if (SydaTia.Game.TDSceneryTable.GetData(scenery[scenery.Count - 1].GetSceneryID()).humanity < 50)
+            {
+                return;
+            }
+            m_Count = 0;
+            for (int i = scenery.Count - 1; i >= 0; i--)
+            {
+                if (SydaTia.Game.TDSceneryTable.GetData(scenery[i].GetSceneryID()).humanity < 50)
+                {
+                    break;
+                }
+                m_Count ++;
+            }
+            CheckAllAchievements();
+        }
+    }
+}
