@@ -11,7 +11,7 @@ namespace SydaTia.Game
 
         protected override void OnComAwake()
         {
-
+            HolderCommondAudio();
         }
 
         /// <summary>

@@ -223,10 +223,9 @@ namespace SydaTia.Game
 							travelProbability = 65;
 						}
 					}
-					// Range(0, 100) with <= gives 46, 56 or 66 values out of 100, so the chances
-					// are 46%, 56% or 66%, one point above the numbers written.
+					// Range(0, 100) with < gives 45, 55 or 65 values out of 100.
 					int random = RandomHelper.Range(0, 100);
-					if(random <= travelProbability)
+					if(random < travelProbability)
 					{
 						state = FrogState.Traveling;
 					}

@@ -72,7 +72,7 @@ namespace SydaTia.Game
 				}
 			}
 			//从地图列表中随机出来一个地点。
-			return m_CacheData[m_CacheData.Count - 1];
+			return m_DataSource[RandomHelper.Range(0, m_DataSource.Count)];
 		}
 
 		private void OldCalculate(List<ItemPair> takeItems)
@@ -396,9 +396,8 @@ namespace SydaTia.Game
 
 			SortData(target);
 
-			// Returns the first source entry, which SortData never reorders; sorting works on
-			// m_TempDataList.
-			return m_SourceDataList[0].vectorData;
+			m_TempDataList.Sort(TotalScoreComparer);
+			return m_TempDataList[0].vectorData;
 		}
 
 		/// <summary>

@@ -1,0 +1,23 @@
+using System;
+using Qarth;
+
+namespace SydaTia.Game
+{
+	public class ActiveInfo : IDataClass
+	{
+		/// <summary>
+		/// When the first crop of the newly born frog was planted, in ticks.
+		/// </summary>
+		public string m_FirstBornCropsTime;
+
+		public override void InitWithEmptyData()
+		{
+		}
+
+		public void FirstBornCropsInfo()
+		{
+			m_FirstBornCropsTime = DateTime.Now.Ticks.ToString();
+			SetDataDirty();
+		}
+	}
+}

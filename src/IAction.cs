@@ -1,0 +1,7 @@
+namespace SydaTia.Game
+{
+	public interface IAction
+	{
+		void PostAction();
+	}
+}
