@@ -107,8 +107,6 @@ namespace SydaTia.Game.Tests
 		/// </summary>
 		public static FrogEvent SetOff()
 		{
-			Reset();
-			Start();
 			frog.Born("Froggy");
 			ItemBag bag = items.GetTableBag();
 			Fill(bag.foodCell, 101, 1);
@@ -140,19 +138,27 @@ namespace SydaTia.Game.Tests
 		/// </summary>
 		public static void Close()
 		{
+			List<Type> holders = new List<Type>();
 			foreach (Type type in typeof(Frog).Assembly.GetTypes())
 			{
-				for (Type baseType = type; baseType != null; baseType = baseType.BaseType)
+				if (type.IsSubclassOf(typeof(IDataClass)))
 				{
-					if (!baseType.IsConstructedGenericType)
+					holders.Add(typeof(DataClassHandler<>).MakeGenericType(type));
+				}
+				for (Type baseType = type.BaseType; baseType != null; baseType = baseType.BaseType)
+				{
+					if (baseType.IsConstructedGenericType)
 					{
-						continue;
+						holders.Add(baseType);
 					}
-					foreach (FieldInfo field in baseType.GetFields(BindingFlags.Static | BindingFlags.Public |
-						BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					{
-						field.SetValue(null, null);
-					}
+				}
+			}
+			foreach (Type holder in holders)
+			{
+				foreach (FieldInfo field in holder.GetFields(BindingFlags.Static | BindingFlags.Public |
+					BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					field.SetValue(null, null);
 				}
 			}
 			typeof(PlayerPrefs).GetField("s_Ints", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
