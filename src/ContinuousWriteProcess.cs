@@ -24,7 +24,7 @@ namespace SydaTia.Game
         /// </summary>
         protected override bool CheckAchievement(TDAchievement data)
         {
-            return this.continueWrite >= data.condition1 * 10000000;
+            return this.continueWrite >= data.condition1 * 10000000L;
         }
 
         protected override void LoadTrigger()
