@@ -10,6 +10,11 @@ namespace SydaTia.Game
 		/// </summary>
 		public string m_FirstBornCropsTime;
 
+		public ActiveInfo()
+		{
+			SetDirtyRecorder(ActiveMgr.dataDirtyRecorder);
+		}
+
 		public override void InitWithEmptyData()
 		{
 		}
@@ -18,6 +23,17 @@ namespace SydaTia.Game
 		{
 			m_FirstBornCropsTime = DateTime.Now.Ticks.ToString();
 			SetDataDirty();
+		}
+	}
+
+	public class ActiveMgr : DataClassHandler<ActiveInfo>
+	{
+		public static DataDirtyRecorder dataDirtyRecorder = new DataDirtyRecorder();
+
+		public ActiveMgr()
+		{
+			DataClassHandler<ActiveInfo>.Load();
+			this.EnableAutoSave();
 		}
 	}
 }

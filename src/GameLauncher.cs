@@ -4,8 +4,8 @@ using Qarth;
 namespace SydaTia.Game
 {
 	/// <summary>
-	/// The start: the engine calls Awake, which loads the tables, starts the modules and the
-	/// achievements, makes the game's managers and lets the frog's time line catch up.
+	/// The start: the engine calls Awake, which loads the tables, starts the modules, the saved
+	/// journal and the achievements, makes the game's managers and lets the frog's time line catch up.
 	/// </summary>
 	public class GameLauncher : MonoBehaviour
 	{
@@ -25,6 +25,8 @@ namespace SydaTia.Game
 			gameObject.AddComponent<CommonResModule>();
 
 			ScenerySelectEngine.S.InitEngine();
+			new JournayMgr();
+			new ActiveMgr();
 
 			AchievementModule.S.Init();
 			AchievementModule.S.StartTrack();

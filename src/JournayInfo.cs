@@ -33,6 +33,11 @@ namespace SydaTia.Game
 
 		public int m_HighestMountain;
 
+		public JournayInfo()
+		{
+			SetDirtyRecorder(JournayMgr.dataDirtyRecorder);
+		}
+
 		public override void InitWithEmptyData()
 		{
 			m_SceneryList = new List<SceneryInfo>();
@@ -108,6 +113,17 @@ namespace SydaTia.Game
 			}
 			m_TitleList.Add(title);
 			SetDataDirty();
+		}
+	}
+
+	public class JournayMgr : DataClassHandler<JournayInfo>
+	{
+		public static DataDirtyRecorder dataDirtyRecorder = new DataDirtyRecorder();
+
+		public JournayMgr()
+		{
+			DataClassHandler<JournayInfo>.Load();
+			this.EnableAutoSave();
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace SydaTia.Game
 {
@@ -31,7 +32,15 @@ namespace SydaTia.Game
 		public int condition1;
 		public int condition2;
 		public string title;
-		public AchievementState state;
+
+		/// <summary>
+		/// Kept in PlayerPrefs, so it outlives a start once DatabaseModule has saved them.
+		/// </summary>
+		public AchievementState state
+		{
+			get { return (AchievementState)PlayerPrefs.GetInt("AchievementState" + id, 0); }
+			set { PlayerPrefs.SetInt("AchievementState" + id, (int)value); }
+		}
 	}
 
 	public class TDAchievementTable : TDTable<TDAchievement>

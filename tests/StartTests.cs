@@ -61,7 +61,7 @@ namespace SydaTia.Game.Tests
 		}
 
 		[Fact]
-		public void Saving_WritesFrogTapsAndItemsOnlyWhenTheAppLosesFocus()
+		public void Saving_WritesFrogTapsItemsJournalAndAchievementsOnlyWhenTheAppLosesFocus()
 		{
 			TestGame.Reset();
 			TestGame.Start();
@@ -72,6 +72,8 @@ namespace SydaTia.Game.Tests
 			TestGame.frog.Born("Kept");
 			DataClassHandler<FrogAIInfo>.data.AddClickCount(FrogState.Eating);
 			TestGame.Fill(TestGame.items.GetTableBag().propCell, 303, 2);
+			DataClassHandler<JournayInfo>.data.AddSceneryTime(4);
+			string cropsTime = DataClassHandler<ActiveInfo>.data.m_FirstBornCropsTime;
 			int events = TestGame.frogInfo.data.Count;
 			TestGame.SendToBackground();
 			TestGame.Restart();
@@ -81,6 +83,17 @@ namespace SydaTia.Game.Tests
 			Assert.Equal(1, DataClassHandler<FrogAIInfo>.data.GetFrogStateAIInfo(FrogState.Eating).GetClickCount());
 			Assert.Equal(500, TestGame.items.m_GoldCount);
 			Assert.Equal(2, TestGame.items.GetTableBag().propCell.items[0].count);
+
+			JournayInfo journal = DataClassHandler<JournayInfo>.data;
+			Assert.Equal(4, Assert.Single(journal.GetLastScenery()).GetSceneryID());
+			Assert.Equal(-15, journal.GetColdestTemperature());
+			Assert.Equal(95, journal.GetHighestMountain());
+			Assert.Equal(new[] { "Ice Walker", "Climber" }, journal.m_TitleList);
+			Assert.Equal(cropsTime, DataClassHandler<ActiveInfo>.data.m_FirstBornCropsTime);
+			Assert.Equal(AchievementState.FINISH, TestGame.Tier(11, 0).state);
+			TestGame.log.GetStringBuilder().Clear();
+			EventSystem.S.Send(EventID.OnMountainChange);
+			Assert.DoesNotContain("[AchievementUnlockPanel]", TestGame.log.ToString());
 		}
 	}
 }
