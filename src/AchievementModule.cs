@@ -60,14 +60,13 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// No null check is made here, unlike StartTrack. A table row with an unregistered process
-        /// name throws here.
+        /// Skips the empty slots of table rows with an unregistered process name, like StartTrack.
         /// </summary>
         public bool CheckHasFinishAbleAchievement()
         {
             for (int i = 0; i < m_ProcessList.Length; i++)
             {
-                if (m_ProcessList[i].CheckHasFinishAbleAchievement())
+                if (m_ProcessList[i] != null && m_ProcessList[i].CheckHasFinishAbleAchievement())
                 {
                     return true;
                 }

@@ -56,10 +56,11 @@ namespace SydaTia.Game
                 if (list[i].GetFrogState() != FrogState.Eating)
                 {
                     // Measures from the end of the last non-eating event to the end of the newest
-                    // event. If every event is eating, no break is found and the run stays 0.
+                    // event. If every event is eating, the run starts where the first event begins.
                     m_Durtion = list[list.Count - 1].GetEndTime() - list[i].GetEndTime();
                     break;
                 }
+                m_Durtion = list[list.Count - 1].GetEndTime() - list[i].GetBeginTime();
             }
 
             CheckAllAchievements();

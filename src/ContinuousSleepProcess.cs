@@ -56,10 +56,11 @@ namespace SydaTia.Game
                 if (list[i].GetFrogState() != FrogState.Sleeping)
                 {
                     // Runs from the end of the last non-sleeping event to the end of the newest
-                    // event. If every event is sleeping, the run is left at 0.
+                    // event. If every event is sleeping, the run starts where the first event begins.
                     m_Durtion = list[list.Count - 1].GetEndTime() - list[i].GetEndTime();
                     break;
                 }
+                m_Durtion = list[list.Count - 1].GetEndTime() - list[i].GetBeginTime();
             }
 
             CheckAllAchievements();

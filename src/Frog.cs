@@ -333,7 +333,7 @@ namespace SydaTia.Game
 			long timeLong = RandomHelper.Range(targetScenery.minStayTimeSecond, 
 				targetScenery.maxStayTimeSecond);
 			// End time is set before AddTravelMoment, which spaces letters across begin to end.
-			frogEvent.SetEndTime(System.DateTime.Now.Ticks + timeLong * TimeSpan.TicksPerSecond);
+			frogEvent.SetEndTime(frogEvent.GetBeginTime() + timeLong * TimeSpan.TicksPerSecond);
 			//添加旅行奖励信息
 			AddTravelReward(frogEvent, targetScenery);
 			//添加旅行信件信息

@@ -81,6 +81,26 @@ namespace SydaTia.Game.Tests
 		}
 
 		[Fact]
+		public void TimeLine_ATripBegunWhileAwayStaysFromItsBegin()
+		{
+			TestGame.Reset();
+			TestGame.Start();
+			TestGame.frog.Born("Froggy");
+			TestGame.Fill(TestGame.items.GetTableBag().foodCell, 101, 1);
+			TestGame.frogInfo.data[0].SetBeginTime(DateTime.Now.Ticks - 3 * HOUR);
+			TestGame.frogInfo.data[0].SetEndTime(DateTime.Now.Ticks - 2 * HOUR);
+			TestGame.SendToBackground();
+
+			TestGame.Restart();
+
+			FrogEvent trip = TestGame.frogInfo.data[1];
+			Assert.Equal(FrogState.Traveling, trip.GetFrogState());
+			Assert.Equal(trip.GetBeginTime() + 600 * TimeSpan.TicksPerSecond, trip.GetEndTime());
+			Assert.True(trip.GetIsFinish());
+			Assert.Equal(3, TestGame.frogInfo.data.Count);
+		}
+
+		[Fact]
 		public void CheckFirstTraveling_ForcesATripOnlyWhenTheFrogHasNeverTravelled()
 		{
 			TestGame.Reset((min, max) => max - 1);

@@ -26,6 +26,11 @@ namespace SydaTia.Game.Tests
 				Assert.Equal(AchievementState.TRACKING, process.GetFirstActiveAchievement().state);
 			}
 			Assert.False(AchievementModule.S.CheckHasFinishAbleAchievement());
+			TDAchievementTypeTable.dataList.Add(new TDAchievementType { id = 16, process = "UnknownProcess" });
+			AchievementModule unknown = new AchievementModule();
+			unknown.OnSingletonInit();
+			Assert.Null(unknown.GetProcessByType(16));
+			Assert.False(unknown.CheckHasFinishAbleAchievement());
 			Assert.Equal(1, ScenerySelectEngine.S.Query(new List<ItemPair> { new ItemPair { itemID = 101, count = 1 } }).id);
 		}
 
