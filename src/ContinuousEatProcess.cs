@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Qarth;
@@ -24,7 +25,7 @@ namespace SydaTia.Game
         /// </summary>
         protected override bool CheckAchievement(TDAchievement data)
         {
-            return this.continueEat >= data.condition1 * 10000000L;
+            return this.continueEat >= data.condition1 * TimeSpan.TicksPerSecond;
         }
 
         protected override void LoadTrigger()
