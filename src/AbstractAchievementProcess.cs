@@ -72,7 +72,7 @@ namespace SydaTia.Game
         {
             for (int i = 0; i < m_Achievements.Count; i++)
             {
-                if ((int)m_Achievements[i].state < (int)AchievementState.FINISH)
+                if (m_Achievements[i].state < AchievementState.FINISH)
                     return m_Achievements[i];
             }
 
@@ -98,7 +98,7 @@ namespace SydaTia.Game
 
             for (int i = 0; i < m_Achievements.Count; i++)
             {
-                if ((int)m_Achievements[i].state < (int)AchievementState.COMPLATE)
+                if (m_Achievements[i].state < AchievementState.COMPLATE)
                 {
                     return true;
                 }

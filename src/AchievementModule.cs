@@ -125,8 +125,7 @@ namespace SydaTia.Game
         /// </summary>
         public void RegisterProcess(Type type)
         {
-            Type[] types = new Type[0];
-            var constructorInfo = type.GetConstructor(types);
+            var constructorInfo = type.GetConstructor(Type.EmptyTypes);
             if (constructorInfo == null)
                 return;
 

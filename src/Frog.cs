@@ -33,10 +33,10 @@ namespace SydaTia.Game
 		{
 			// Load must run before the time line handler is built, since the handler is given the
 			// loaded m_Data.
-			DataClassHandler<FrogInfo>.Load();
+			Load();
 			this.EnableAutoSave();
 
-			m_TimeLineHandler = new TimeLineHandler(DataClassHandler<FrogInfo>.m_Data);
+			m_TimeLineHandler = new TimeLineHandler(m_Data);
 			m_TimeLineHandler.onCreateFirstTimeLineEvent = OnCreateFirstTimeLineEvent;
 			m_TimeLineHandler.onCreateRandomTimeLineEvent = OnCreateRandomTimeLineEvent;
 			m_TimeLineHandler.onTimePastBeginTimeEvent = OnTimePastBeginTimeEvent;
@@ -46,7 +46,7 @@ namespace SydaTia.Game
 
 		public void Born(string name)
 		{
-			FrogInfo frogInfo = DataClassHandler<FrogInfo>.m_Data;
+			FrogInfo frogInfo = m_Data;
 			if(frogInfo.GetIsBorn() == true)
 			{
 				return;
@@ -63,12 +63,12 @@ namespace SydaTia.Game
 
 			Active();
 
-			TSingleton<EventSystem>.S.Send(EventID.OnFrogBorn);
+			EventSystem.S.Send(EventID.OnFrogBorn);
 		}
 
 		public bool Active()
 		{
-			if(DataClassHandler<FrogInfo>.m_Data.GetIsBorn() == false)
+			if(m_Data.GetIsBorn() == false)
 			{
 				return false;
 			}
@@ -82,25 +82,25 @@ namespace SydaTia.Game
 			// Runs only once per instance; m_IsActive blocks repeat activation, while
 			// ForceSimulation bypasses that guard.
 			bool result = m_TimeLineHandler.Simulation(false);
-			m_CurrentFrogEvent = DataClassHandler<FrogInfo>.data.GetCurrentEvent();
+			m_CurrentFrogEvent = data.GetCurrentEvent();
 
 			return result;
 		}
 
 		public bool ForceSimulation()
 		{
-			if(DataClassHandler<FrogInfo>.m_Data.GetIsBorn() == false)
+			if(m_Data.GetIsBorn() == false)
 			{
 				return false;
 			}
 			m_TimeLineHandler.Simulation(true);
-			m_CurrentFrogEvent = DataClassHandler<FrogInfo>.data.GetCurrentEvent();
+			m_CurrentFrogEvent = data.GetCurrentEvent();
 			return true;
 		}
 
 		public void CheckFirstTraveling()
 		{
-			if(DataClassHandler<FrogInfo>.m_Data.GetTravelTimes() > 0)
+			if(m_Data.GetTravelTimes() > 0)
 			{
 				return;
 			}
@@ -132,7 +132,6 @@ namespace SydaTia.Game
 			FrogMomentAction[] actionArray = frogEvent.GetMomentActions();
 			if(actionArray != null)
 			{	//需要倒序执行，因为信件需要倒序发送
-				int length = actionArray.Length;
 				// Runs from last to first so letters are sent in reverse order, as the inline note
 				// requires for mail ordering.
 				for(int i = actionArray.Length - 1; i >= 0; i--)
@@ -155,10 +154,10 @@ namespace SydaTia.Game
 				travelAction.PostAction();
 				//记录地点列表
 				DataClassHandler<JournayInfo>.data.AddSceneryTime(travelAction.GetSceneryID());
-				TSingleton<EventSystem>.S.Send<EventID>(EventID.OnTravelBack, travelAction.GetSceneryID());
+				EventSystem.S.Send(EventID.OnTravelBack, travelAction.GetSceneryID());
 			}
 			frogEvent.SetIsFinish(true);
-			TSingleton<EventSystem>.S.Send<EventID>(EventID.OnFrogEventOver);
+			EventSystem.S.Send(EventID.OnFrogEventOver);
 		}
 
 		protected bool ProcessMomentEvents(long currentTicks, FrogMomentAction momentAction)
@@ -180,12 +179,7 @@ namespace SydaTia.Game
 
 		protected FrogState SelectStateFromArray(FrogEvent lastEvent, FrogState[] states)
 		{
-			FrogState state = FrogState.None;
-			FrogState lastState = lastEvent == null ? 
-				FrogState.None : lastEvent.GetFrogState();
-			state = states[RandomHelper.Range(0, states.Length)];
-
-			return state;
+			return states[RandomHelper.Range(0, states.Length)];
 		}
 
 		protected FrogEvent OnCreateRandomTimeLineEvent(long beginTick)
@@ -199,7 +193,7 @@ namespace SydaTia.Game
 			}
 			else
 			{
-				FrogEvent lastEvent = DataClassHandler<FrogInfo>.m_Data.GetLastTimeLineEvent() 
+				FrogEvent lastEvent = m_Data.GetLastTimeLineEvent() 
 					as FrogEvent;
 				// With both bags empty there is nothing to pack, so travel is impossible and the
 				// end time is left open-ended (endLimit false).
@@ -306,7 +300,7 @@ namespace SydaTia.Game
 				return;
 			}
 
-			DataClassHandler<FrogInfo>.m_Data.SetMessageID(msgData.id);
+			m_Data.SetMessageID(msgData.id);
 		}
 
 		protected void ProcessTraveling(FrogEvent frogEvent)
@@ -329,7 +323,7 @@ namespace SydaTia.Game
 				bag.propCell.GetItemWithMaxCount(itemList, RandomHelper.Range(1,3));
 			}
 
-			TDScenery targetScenery = TMonoSingleton<ScenerySelectEngine>.S.Query(itemList);
+			TDScenery targetScenery = ScenerySelectEngine.S.Query(itemList);
 			long timeLong = RandomHelper.Range(targetScenery.minStayTimeSecond, 
 				targetScenery.maxStayTimeSecond);
 			// End time is set before AddTravelMoment, which spaces letters across begin to end.
@@ -339,13 +333,13 @@ namespace SydaTia.Game
 			//添加旅行信件信息
 			AddTravelMoment(frogEvent, targetScenery);
 			//记录旅行时刻
-			DataClassHandler<FrogInfo>.m_Data.RecordTravelTimes(frogEvent.GetEndTime());
+			m_Data.RecordTravelTimes(frogEvent.GetEndTime());
 			//使用完行囊物品
-			TSingleton<GameplayMgr>.S.itemMgr.UseBagItems(itemList);
+			GameplayMgr.S.itemMgr.UseBagItems(itemList);
 
-			TSingleton<MailProcess>.S.PostTips(4,
+			MailProcess.S.PostTips(4,
 				TDLanguageTable.GetFormat("TIPS_BEGIN_TRAVEL",
-				DataClassHandler<FrogInfo>.data.m_Name));
+				data.m_Name));
 		}
 
 		/// <summary>
@@ -356,7 +350,7 @@ namespace SydaTia.Game
 		protected void AddTravelReward(FrogEvent frogEvent, TDScenery targetScenery)
 		{
 			var gold = RandomHelper.Range(targetScenery.minGold, targetScenery.maxGold);
-			TSingleton<EventSystem>.S.Send<EventID>(EventID.OnBackEarnGoldChange, gold);
+			EventSystem.S.Send(EventID.OnBackEarnGoldChange, gold);
 
 			int specialID = 0;
 			int randomValue = RandomHelper.Range(0, 2);

@@ -106,7 +106,7 @@ namespace SydaTia.Game
 
 		public void SetFrogState(int data)
 		{
-			this.m_State = (int)data;
+			this.m_State = data;
 
 			SetDataDirty();
 		}

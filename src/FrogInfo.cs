@@ -53,7 +53,7 @@ namespace SydaTia.Game
 			this.m_Name = data;
 			this.SetDataDirty();
 
-			TSingleton<EventSystem>.S.Send(EventID.OnFrogNameChange);
+			EventSystem.S.Send(EventID.OnFrogNameChange);
 		}
 
 		public bool GetIsBorn() { return this.m_IsBorn; }
@@ -88,7 +88,7 @@ namespace SydaTia.Game
 
 			this.SetDataDirty();
 
-			TSingleton<EventSystem>.S.Send(EventID.OnFrogStateChange);
+			EventSystem.S.Send(EventID.OnFrogStateChange);
 		}
 
 		public ITimeLineEvent GetLastTimeLineEvent()
@@ -112,8 +112,7 @@ namespace SydaTia.Game
 				return null;
 			}
 
-			long currentTicks = 0L;
-			currentTicks = System.DateTime.Now.Ticks;
+			long currentTicks = System.DateTime.Now.Ticks;
 			for(int i = data.Count - 1; i >= 0; --i)
 			{
 				FrogEvent timeEvent = data[i];

@@ -66,7 +66,7 @@ namespace SydaTia.Game
 		/// </summary>
 		public void PostAction()
 		{
-			TSingleton<MailProcess>.S.PostMail(2, m_FriendID,
+			MailProcess.S.PostMail(2, m_FriendID,
 				TDLanguageTable.Get("MAIL_TITLE_LETTER"), m_LetterID.ToString());
 		}
 	}

@@ -43,11 +43,11 @@ namespace SydaTia.Game
 
 			// The same args string goes to both the tip and the mail, so both readers parse one
 			// format.
-			TSingleton<MailProcess>.S.PostTips(1, args);
+			MailProcess.S.PostTips(1, args);
 
 			string title = TDLanguageTable.GetFormat("MAIL_TITLE_SENDGOOD",
 				DataClassHandler<FrogInfo>.data.m_Name);
-			TSingleton<MailProcess>.S.PostMail(3, 1, title, args);
+			MailProcess.S.PostMail(3, 1, title, args);
 		}
 
 		/// <summary>
@@ -56,7 +56,7 @@ namespace SydaTia.Game
 		/// </summary>
 		public static void ProcessMailAction(Action<bool> callBack, MailInfo mail)
 		{
-			TSingleton<MsgBox>.S.CreateBuilder()
+			MsgBox.S.CreateBuilder()
 				.SetModal(true)
 				.SetOKButtonTitle(TDLanguageTable.Get("UI_OK_BUTTON"))
 				.SetCancelButtonTitle(TDLanguageTable.Get("UI_CANCEL_BUTTON"))
@@ -110,12 +110,11 @@ namespace SydaTia.Game
 		public static void ProcessTipsAction(Action<bool> callBack, MailInfo mail)
 		{
 			string[] targetArray = mail.GetAction().Split('|');
-			string content = null;
 
 			int sceneID = int.Parse(targetArray[0]);
 			string frogName = DataClassHandler<FrogInfo>.data.m_Name;
 			string sceneName = TDSceneryTable.GetData(sceneID).GetName();
-			content = TDLanguageTable.GetFormat("TIPS_TITLE_BACKHOME", frogName, sceneName);
+			string content = TDLanguageTable.GetFormat("TIPS_TITLE_BACKHOME", frogName, sceneName);
 
 			MessageTipsPanel.ShowMessageTipsPanel(MessageTipsPanel.UIMode.GREED, content, callBack);
 		}

@@ -44,14 +44,14 @@ namespace SydaTia.Game
             List<SceneryInfo> scenery = DataClassHandler<JournayInfo>.data.GetLastScenery();
             // The newest scenery must qualify itself. Otherwise the count is kept as is and no
             // check runs. An empty scenery list throws here.
-            if (SydaTia.Game.TDSceneryTable.GetData(scenery[scenery.Count - 1].GetSceneryID()).humanity < 50)
+            if (TDSceneryTable.GetData(scenery[scenery.Count - 1].GetSceneryID()).humanity < 50)
             {
                 return;
             }
             m_Count = 0;
             for (int i = scenery.Count - 1; i >= 0; i--)
             {
-                if (SydaTia.Game.TDSceneryTable.GetData(scenery[i].GetSceneryID()).humanity < 50)
+                if (TDSceneryTable.GetData(scenery[i].GetSceneryID()).humanity < 50)
                 {
                     break;
                 }

@@ -48,14 +48,14 @@ namespace SydaTia.Game
             List<SceneryInfo> scenery = DataClassHandler<JournayInfo>.data.GetLastScenery();
             // If the newest scenery is below 50, the count keeps its previous value and no check
             // runs. An empty list throws here.
-            if (SydaTia.Game.TDSceneryTable.GetData(scenery[scenery.Count - 1].GetSceneryID()).island < 50)
+            if (TDSceneryTable.GetData(scenery[scenery.Count - 1].GetSceneryID()).island < 50)
             {
                 return;
             }
             m_Count = 0;
             for (int i = scenery.Count - 1; i >= 0; i--)
             {
-                if (SydaTia.Game.TDSceneryTable.GetData(scenery[i].GetSceneryID()).island < 50)
+                if (TDSceneryTable.GetData(scenery[i].GetSceneryID()).island < 50)
                 {
                     break;
                 }

@@ -58,22 +58,22 @@ namespace SydaTia.Game
 			if (first || scenery.temperature < m_ColdestTemperature)
 			{
 				m_ColdestTemperature = scenery.temperature;
-				TSingleton<EventSystem>.S.Send(EventID.OnColdestTemChange);
+				EventSystem.S.Send(EventID.OnColdestTemChange);
 			}
 			if (first || scenery.temperature > m_HottestTemperature)
 			{
 				m_HottestTemperature = scenery.temperature;
-				TSingleton<EventSystem>.S.Send(EventID.OnHottestTemChange);
+				EventSystem.S.Send(EventID.OnHottestTemChange);
 			}
 			if (first || scenery.distance > m_LongestDistance)
 			{
 				m_LongestDistance = scenery.distance;
-				TSingleton<EventSystem>.S.Send(EventID.OnLongestDistanceChange);
+				EventSystem.S.Send(EventID.OnLongestDistanceChange);
 			}
 			if (first || scenery.mount > m_HighestMountain)
 			{
 				m_HighestMountain = scenery.mount;
-				TSingleton<EventSystem>.S.Send(EventID.OnMountainChange);
+				EventSystem.S.Send(EventID.OnMountainChange);
 			}
 		}
 

@@ -34,8 +34,6 @@ namespace SydaTia.Game
 		/// <returns>返回该行囊所对应的目标场景.</returns>
 		public TDScenery Query(List<ItemPair> takeItems)
 		{
-			VectorData targetVector = new VectorData(TDScenery.PROP_DIMENSON);
-
 			m_CacheData.Clear();
 			float sceneTime = 0f;
 			// The summed item distance is the travel budget; more or farther items reach farther
@@ -126,7 +124,6 @@ namespace SydaTia.Game
 
 			for(int i = source.Count - 1; i >= 0; --i)
 			{
-				float vector = temperature - source[i].temperature;
 				if(temperature > 0)
 				{
 					if(source[i].temperature < 0)

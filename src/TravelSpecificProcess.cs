@@ -12,7 +12,7 @@ namespace SydaTia.Game
     {
         public int GetRandomIndex(int max)
         {
-            return Qarth.RandomHelper.Range(0, max);
+            return RandomHelper.Range(0, max);
         }
 
         protected override bool CheckAchievement(TDAchievement data)
