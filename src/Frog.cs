@@ -258,8 +258,8 @@ namespace SydaTia.Game
 				{
 					// Stay time is in seconds from the state table, converted to ticks; e.g. 120 s
 					// becomes 1,200,000,000 ticks.
-					long stayMinute = RandomHelper.Range(frogState.minStayTimeSecond, frogState.maxStayTimeSecond);
-					newEvent.SetEndTime(beginTick + stayMinute * TimeSpan.TicksPerSecond);
+					long staySecond = RandomHelper.Range(frogState.minStayTimeSecond, frogState.maxStayTimeSecond);
+					newEvent.SetEndTime(beginTick + staySecond * TimeSpan.TicksPerSecond);
 				}
 				else
 				{
@@ -324,10 +324,10 @@ namespace SydaTia.Game
 			}
 
 			TDScenery targetScenery = ScenerySelectEngine.S.Query(itemList);
-			long timeLong = RandomHelper.Range(targetScenery.minStayTimeSecond, 
+			long staySecond = RandomHelper.Range(targetScenery.minStayTimeSecond, 
 				targetScenery.maxStayTimeSecond);
 			// End time is set before AddTravelMoment, which spaces letters across begin to end.
-			frogEvent.SetEndTime(frogEvent.GetBeginTime() + timeLong * TimeSpan.TicksPerSecond);
+			frogEvent.SetEndTime(frogEvent.GetBeginTime() + staySecond * TimeSpan.TicksPerSecond);
 			//添加旅行奖励信息
 			AddTravelReward(frogEvent, targetScenery);
 			//添加旅行信件信息

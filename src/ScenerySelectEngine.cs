@@ -35,32 +35,32 @@ namespace SydaTia.Game
 		public TDScenery Query(List<ItemPair> takeItems)
 		{
 			m_CacheData.Clear();
-			float sceneTime = 0f;
+			float sumItemDistance = 0f;
 			// The summed item distance is the travel budget; more or farther items reach farther
 			// scenery.
 			for(int i = 0; i < takeItems.Count; i++)
 			{
 				TDItem item = TDItemTable.GetData(takeItems[i].itemID);
-				sceneTime += item.distance;
+				sumItemDistance += item.distance;
 			}
-			var sumItemPool = 0;
+			var sumSceneryDistance = 0;
 			for(int i = m_DataSource.Count - 1; i >= 0; i--)
 			{
 				// A scenery qualifies when it is within the budget but not under a fifth of it;
 				// e.g. budget 50 accepts distances above 10 up to 50.
-				if(m_DataSource[i].distance <= sceneTime)
+				if(m_DataSource[i].distance <= sumItemDistance)
 				{
-					float overRate = sceneTime/m_DataSource[i].distance;
+					float overRate = sumItemDistance/m_DataSource[i].distance;
 					if(overRate < 5f)
 					{
 						m_CacheData.Add(m_DataSource[i]);
-						sumItemPool += m_DataSource[i].distance;
+						sumSceneryDistance += m_DataSource[i].distance;
 					}
 				}
 			}
 			// Weighted pick by distance; e.g. candidates of distance 10 and 30 give 25% and 75%
 			// odds.
-			var random = RandomHelper.Range(0, sumItemPool);
+			var random = RandomHelper.Range(0, sumSceneryDistance);
 			for(int i = 0; i < m_CacheData.Count; ++i)
 			{
 				random -= m_CacheData[i].distance;
